@@ -235,9 +235,10 @@ public class DrawnFinal : MonoBehaviour {
 				from.y = to.y;
 				inReset = false;
 			}
-            float inRadius = R;
+            float inRadius = mode == MODE.BIGCO ? R * 3 + 1 : R;
             // Bounding box of the segment, widened by R and clipped to the texture. From (100,100)
             // to (140,110) with R 30 gives x 70..170 and y 70..140, so width 100 and height 70.
+            // BIGCO widens it by its reach, 3R+1, instead.
             int minY = (int)Mathf.Clamp(Mathf.Min(from.y, to.y) - inRadius, 0, eraseTex.height);
             int minX = (int)Mathf.Clamp(Mathf.Min(from.x, to.x) - inRadius, 0, eraseTex.width);
             float maxY = Mathf.Clamp(Mathf.Max(from.y, to.y) + inRadius, 0, eraseTex.height);

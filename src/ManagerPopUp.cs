@@ -34,6 +34,8 @@ public class ManagerPopUp : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        coroutine = DelayTime();
+        StartCoroutine(coroutine);
     }
 
     // Update is called once per frame

@@ -26,6 +26,7 @@ public class StartAppManager : MonoBehaviour {
 	}
 
 	public static void HideBanner() {
+		StartAppWrapper.removeBanner(StartAppWrapper.BannerPosition.TOP);
 	}
 
 	public static void ShowInterstitial() {
