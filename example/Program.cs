@@ -60,9 +60,9 @@ public static class DrawingScene {
 
 	static void Main(string[] args) {
 		DrawnFinal drawn = Build(Enum.Parse<DrawnFinal.MODE>(args[0]));
-		Color[] before = drawn.GetComponent<SpriteRenderer>().sprite.texture.GetPixels();
-		Stroke(args.Skip(1).Select(a => a.Split(',')).Select(p => new Vector3(float.Parse(p[0]), float.Parse(p[1]))).ToArray());
 		Texture2D canvas = drawn.GetComponent<SpriteRenderer>().sprite.texture;
+		Color[] before = canvas.GetPixels();
+		Stroke(args.Skip(1).Select(a => a.Split(',')).Select(p => new Vector3(float.Parse(p[0]), float.Parse(p[1]))).ToArray());
 		Color[] after = canvas.GetPixels();
 		Console.WriteLine("changed pixels: " + Enumerable.Range(0, after.Length).Count(i => after[i] != before[i]));
 		Console.WriteLine("finished: " + Engine.objects.Any(g => g.name == "WinEffect(Clone)"));
