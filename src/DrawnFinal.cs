@@ -149,7 +149,7 @@ public class DrawnFinal : MonoBehaviour {
 
 	void Update () {
         // When the cover changes size, the canvas and sprite are rebuilt at the new size.
-        if(coverTex.width != currentTex.width || coverTex.height != currentTex.height)
+        if(coverTex != null && (coverTex.width != currentTex.width || coverTex.height != currentTex.height))
         {
             currentTex = new Texture2D(coverTex.width, coverTex.height);
             for (int i = 0; i < coverTex.width; i++)
@@ -160,6 +160,7 @@ public class DrawnFinal : MonoBehaviour {
                 }
             }
             currentTex.Apply();
+            Destroy(eraseTex);
             eraseTex = null;
             if (eraseTex == null)
             {
@@ -200,9 +201,12 @@ public class DrawnFinal : MonoBehaviour {
 			worldPoint -= transform.position;
 			int x = (int)(worldPoint.x * 100) + eraseTex.width / 2 - cicle/2*0;
             int y = (int)(worldPoint.y * 100) + eraseTex.height / 2 - cicle/2*0;
-            // Clamped to the pixels between x and the texture edge.
-            int width = Mathf.Clamp(muc.width, 0, (eraseTex.width - x));
-            int height = Mathf.Clamp(muc.height, 0, (eraseTex.height - y));
+            x = Mathf.Clamp(x, 0, eraseTex.width);
+            y = Mathf.Clamp(y, 0, eraseTex.height);
+            // Clamped to the pixels between x and the texture edges, so the centred stamp stays on
+            // the canvas; a point beyond an edge stamps nothing.
+            int width = Mathf.Clamp(muc.width, 0, Mathf.Min(eraseTex.width - x, 2 * x));
+            int height = Mathf.Clamp(muc.height, 0, Mathf.Min(eraseTex.height - y, 2 * y));
             Debug.Log(width + "," + height);
             Color[] muc_color = muc.GetPixels(0, 0, width, height, 0);
             Color[] save_muc_color = eraseTex.GetPixels(x - width/2, y - height/2, width, height, 0);
@@ -461,6 +465,10 @@ public class DrawnFinal : MonoBehaviour {
     /// </summary>
     public bool checkFill()
     {
+        if (coverTex == null)
+        {
+            return false;
+        }
         int cacy = eraseTex.width / 10;
         int cacx = eraseTex.height / 10;
         isFill = true;
@@ -521,6 +529,12 @@ public class DrawnFinal : MonoBehaviour {
     private static Vector2 NearestPointStrict(Vector2 lineStart, Vector2 lineEnd, Vector2 point)
     {
         Vector2 lineDirection = lineEnd - lineStart;
+        // A segment of length 0, as on a stroke's first frame or with the pointer held still, is
+        // its start point.
+        if (lineDirection.sqrMagnitude == 0)
+        {
+            return lineStart;
+        }
         Vector2 lineDirectionNormalized = Normalize(lineDirection);
         float closestPoint = Vector2.Dot(point - lineStart, lineDirectionNormalized) / Vector2.Dot(lineDirectionNormalized, lineDirectionNormalized);
         return lineStart + Mathf.Clamp(closestPoint, 0.0f, lineDirection.magnitude) * lineDirectionNormalized;

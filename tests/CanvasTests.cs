@@ -18,7 +18,12 @@ public class CanvasTests : Host {
 
 	[Fact]
 	public void Canvas_CopiesThePicture_OrStartsBlankAtTheCoverSize_AndARebuildFollowsTheCover() {
-		Assert.Equal(DrawingScene.Disc(128, 50, White).GetPixels(), Canvas(DrawingScene.Build(MODE.CO)).GetPixels());
+		DrawnFinal picture = DrawingScene.Build(MODE.CO);
+		Assert.Equal(DrawingScene.Disc(128, 50, White).GetPixels(), Canvas(picture).GetPixels());
+		// A picture needs no cover to be painted.
+		picture.coverTex = null;
+		Line();
+		Assert.Equal(Blue, Canvas(picture).GetPixel(70, 64));
 		Engine.Clear();
 		DrawnFinal drawn = DrawingScene.Build(MODE.TEXT);
 		Assert.All(Canvas(drawn).GetPixels(), c => Assert.Equal(new Color(1, 1, 1, 0.002f), c));
@@ -34,6 +39,10 @@ public class CanvasTests : Host {
 		Line();
 		Assert.Equal(Red, Canvas(drawn).GetPixel(70, 73));
 		Assert.Equal(0.002f, Canvas(drawn).GetPixel(70, 74).a);
+		// A single point, at pixel (59, 89), reveals a disc and not its bounding square.
+		DrawingScene.Stroke(At(0, 0.3f));
+		Assert.Equal(Red, Canvas(drawn).GetPixel(59, 89));
+		Assert.Equal(0.002f, Canvas(drawn).GetPixel(50, 80).a);
 	}
 
 	[Theory]
@@ -100,6 +109,11 @@ public class CanvasTests : Host {
 		DrawingScene.Stroke(At(0, 0));
 		Assert.Equal(Green, Canvas(drawn).GetPixel(64, 64));
 		Assert.Equal(White, Canvas(drawn).GetPixel(56, 56));
+		// Near the left edge, at pixel 4, the stamp narrows to stay on the canvas; beyond the
+		// right edge nothing is stamped.
+		DrawingScene.Stroke(At(-0.6f, 0));
+		Assert.Equal(Green, Canvas(drawn).GetPixel(7, 64));
+		DrawingScene.Stroke(At(0.7f, 0));
 	}
 
 	[Fact]

@@ -11,8 +11,16 @@ public class MotionTests : Host {
 		GameObject eye = new GameObject("eye");
 		eye.transform.localPosition = new Vector3(1, 0, 0);
 		eye.AddComponent<MoveMat>();
+		// An eye on a face at (2, 1) starts at the same world point.
+		Transform face = new GameObject("face").transform;
+		face.position = new Vector3(2, 1, 0);
+		GameObject faceEye = new GameObject("faceEye");
+		faceEye.transform.SetParent(face);
+		faceEye.transform.localPosition = new Vector3(-1, -1, 0);
+		faceEye.AddComponent<MoveMat>();
 		Pointer(At(1, 2), false);
 		Near(new Vector3(1, 0.02f, 0), eye.transform.localPosition);
+		Near(new Vector3(-1, -0.98f, 0), faceEye.transform.localPosition);
 	}
 
 	[Fact]

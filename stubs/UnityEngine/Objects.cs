@@ -140,10 +140,14 @@ namespace UnityEngine {
 		public Quaternion rotation;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		// The parent's position only: parents here are neither turned nor scaled.
+		// Positions count the parent's position only: transforms here are neither turned nor scaled.
 		public Vector3 position {
 			get { return parent == null ? localPosition : parent.position + localPosition; }
 			set { localPosition = parent == null ? value : value - parent.position; }
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 point) {
+			return point - position;
 		}
 
 		public Transform GetChild(int index) {
