@@ -92,7 +92,7 @@ public class DrawnFinal : MonoBehaviour {
 
         render.sprite = Sprite.Create(eraseTex, new Rect(0, 0, currentTex.width, currentTex.height), new Vector2(0.5f, 0.5f));
 		// Runs every 0.05 s. It only changes myColor in SEVEL mode.
-		InvokeRepeating ("changemMaiCo", 0.05f, 0.05f);
+		InvokeRepeating ("changeMyColor", 0.05f, 0.05f);
 		Debug.Log ("Color:" + eraseTex.GetPixel (0, 0));
 	}
 	public void setAdjust(Vector3 v){
@@ -171,7 +171,7 @@ public class DrawnFinal : MonoBehaviour {
             eraseTex.Apply();
 
             render.sprite = Sprite.Create(eraseTex, new Rect(0, 0, currentTex.width, currentTex.height), new Vector2(0.5f, 0.5f));
-            InvokeRepeating("changemMaiCo", 0.05f, 0.05f);
+            InvokeRepeating("changeMyColor", 0.05f, 0.05f);
         }
 		
         if(!checkActive()){
@@ -414,7 +414,7 @@ public class DrawnFinal : MonoBehaviour {
 	public void Wait(){
 		mode = MODE.DEL;
 	}
-    private void changemMaiCo()
+    private void changeMyColor()
     {
         if (mode == MODE.SEVEL)
         {
@@ -442,12 +442,12 @@ public class DrawnFinal : MonoBehaviour {
     /// </summary>
     public bool checkClear()
     {
-        int cacy = eraseTex.width / 10;
-        int cacx = eraseTex.height / 10;
+        int stepX = eraseTex.width / 10;
+        int stepY = eraseTex.height / 10;
         isClear = true;
-        for (int i = 0; i < eraseTex.width; i += cacy)
+        for (int i = 0; i < eraseTex.width; i += stepX)
         {
-            for (int j = 0; j < eraseTex.height; j += cacx)
+            for (int j = 0; j < eraseTex.height; j += stepY)
             {
                 if (eraseTex.GetPixel(i, j).a > 0.02f)
                 {
@@ -469,26 +469,26 @@ public class DrawnFinal : MonoBehaviour {
         {
             return false;
         }
-        int cacy = eraseTex.width / 10;
-        int cacx = eraseTex.height / 10;
+        int stepX = eraseTex.width / 10;
+        int stepY = eraseTex.height / 10;
         isFill = true;
-        int white_area = 0;
+        int unfilled_area = 0;
         int all_pixel = 0;
-        for (int i = 0; i < eraseTex.width; i += cacy)
+        for (int i = 0; i < eraseTex.width; i += stepX)
         {
-            for (int j = 0; j < eraseTex.height; j += cacx)
+            for (int j = 0; j < eraseTex.height; j += stepY)
             {
                 if (coverTex.GetPixel(i,j).a > 0.02f) {
                     all_pixel++;
                     if (eraseTex.GetPixel(i, j) != coverTex.GetPixel(i, j))
                     {
-                        white_area++;
+                        unfilled_area++;
                     }
                 }
             }
         }
-        float nums = (float)white_area/(float)all_pixel;
-        if (nums > 0.1f)
+        float unfilled_share = (float)unfilled_area/(float)all_pixel;
+        if (unfilled_share > 0.1f)
         {
             isFill = false;
             return false;
