@@ -190,7 +190,6 @@ public class DrawnFinal : MonoBehaviour {
         // Stamps muc centred on the point, keeping the canvas wherever muc is fully transparent.
         if (mode == MODE.ADDTEXT)
         {
-            int cicle = 1;
 			Vector3 worldPoint;
 			if (pen == null) {
 				worldPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
@@ -199,8 +198,8 @@ public class DrawnFinal : MonoBehaviour {
 			}
 
 			worldPoint -= transform.position;
-			int x = (int)(worldPoint.x * 100) + eraseTex.width / 2 - cicle/2*0;
-            int y = (int)(worldPoint.y * 100) + eraseTex.height / 2 - cicle/2*0;
+			int x = (int)(worldPoint.x * 100) + eraseTex.width / 2;
+            int y = (int)(worldPoint.y * 100) + eraseTex.height / 2;
             x = Mathf.Clamp(x, 0, eraseTex.width);
             y = Mathf.Clamp(y, 0, eraseTex.height);
             // Clamped to the pixels between x and the texture edges, so the centred stamp stays on
@@ -249,7 +248,6 @@ public class DrawnFinal : MonoBehaviour {
             float maxX = Mathf.Clamp(Mathf.Max(from.x, to.x) + inRadius, 0, eraseTex.width);
             int width = (int)(maxX - minX);
             int height = (int)(maxY - minY);
-            float sR = R*R;
             // Squared distances are compared, so there is no square root per skipped pixel. BIGCO
             // widens the reach to 3R+1, for example 91 when R is 30.
             float sR1 = (R + 1)*(R + 1);
@@ -487,7 +485,7 @@ public class DrawnFinal : MonoBehaviour {
                 }
             }
         }
-        float unfilled_share = (float)unfilled_area/(float)all_pixel;
+        float unfilled_share = (float)unfilled_area/all_pixel;
         if (unfilled_share > 0.1f)
         {
             isFill = false;
@@ -513,8 +511,7 @@ public class DrawnFinal : MonoBehaviour {
     }
     private static Vector2 Normalize(Vector2 p)
     {
-        float ang = p.magnitude;
-        return p / ang;
+        return p / p.magnitude;
     }
     /// <summary>
     /// 360 raised to -(d/R)^2.5 - 0.01: d = 0 gives about 0.94, and d = R gives about 0.0026.

@@ -20,8 +20,7 @@ public class ItemPrefabs : MonoBehaviour {
 	void Update () {
 		// The z of 10 is the distance from the camera for ScreenToWorldPoint.
 		Vector3 mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10);
-		Vector3 rotate = Camera.main.ScreenToWorldPoint(mousePos);
-		transform.position = rotate;
+		transform.position = Camera.main.ScreenToWorldPoint(mousePos);
 	}
 
 	void OnEnable(){

@@ -100,10 +100,9 @@ public class TweenPress : MonoBehaviour
 			}
 			
 			EndTouch = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			float tmp = Vector3.Distance(BeginTouch,EndTouch);
 			// A release more than 0.4 world units from where the touch began is a drag, not a
 			// press.
-			if(Mathf.Abs(tmp) <= 0.4f)
+			if(Mathf.Abs(Vector3.Distance(BeginTouch,EndTouch)) <= 0.4f)
 			{
 				Press();
 			}
